@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LevelsButtonsScript : MonoBehaviour {
+
+	private Animator myAnimator;
+	private AudioSource myAudio;
+	[SerializeField] private GameObject LevelsBoard;
+	[SerializeField] private GameObject ChooseLevelsBoard;
+	[SerializeField] private GameObject PopUp;
+
+
+	private void Start () {
+		GetComponent<Button>().onClick.AddListener(() => {ClickMethod();} );
+
+		myAnimator = GetComponent<Animator>();
+		myAudio = GetComponent<AudioSource>();
+	}
+
+	private void ClickMethod() {
+		myAnimator.Play("ButtonAnimation");
+		myAudio.Play();
+		Invoke("DelayMethod", 0.3f);
+	}
+	
+	private void DelayMethod() {
+		// Tag "4" opens the popup instead of an area. Other tags must parse as an int and become
+		// terr.
+		if(tag=="4")
+		{
+			ChooseLevelsBoard.SetActive(false);
+			PopUp.SetActive(true);
+		}
+		else
+		{
+			// terr is set before LevelsBoard is activated because its OnEnable reads terr to pick
+			// locks and title.
+			LevelBoardScript.terr = int.Parse(tag);
+			ChooseLevelsBoard.SetActive(false);
+			LevelsBoard.SetActive(true);
+		}
+	}
+}
