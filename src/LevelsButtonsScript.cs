@@ -31,6 +31,13 @@ public class LevelsButtonsScript : MonoBehaviour {
 			ChooseLevelsBoard.SetActive(false);
 			PopUp.SetActive(true);
 		}
+		else if(tag=="5" || tag=="6")
+		{
+			// Tags "5" and "6" start modes 2 and 3.
+			PlayerPrefs.SetInt("mode", int.Parse(tag)-3);
+			LoadingScreen.show();
+			Application.LoadLevel ("GameScene");
+		}
 		else
 		{
 			// terr is set before LevelsBoard is activated because its OnEnable reads terr to pick
