@@ -20,9 +20,11 @@ public static class Scenes {
 		return o;
 	}
 
+	static Sprite Art(string path) => (Sprite)Resources.Load(path, typeof(Sprite));
+
 	static GameObject Img(string name, GameObject parent = null, string tag = "Untagged", bool active = true, string sprite = null) {
 		var o = Make(name, parent, tag, active);
-		o.AddComponent<Image>().sprite = sprite == null ? null : (Sprite)Resources.Load(sprite, typeof(Sprite));
+		o.AddComponent<Image>().sprite = sprite == null ? null : Art(sprite);
 		return o;
 	}
 
@@ -143,13 +145,13 @@ public static class Scenes {
 
 		var customers = new[] { "Boy", "Girl" }.Select((n, i) => Prefab(Make(n, tag: (i + 1).ToString(), ui: false))).ToArray();
 		foreach (var c in customers) {
-			c.AddComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load("game_scene/customers/" + c.name.ToLower(), typeof(Sprite));
+			c.AddComponent<SpriteRenderer>().sprite = Art("game_scene/customers/" + c.name.ToLower());
 			c.AddComponent<BoyScript>();
 		}
 		var menuIngr = Enumerable.Range(1, 20).Select(i => Prefab(Img("MenuIngr" + i, tag: i.ToString(), sprite: "game_scene/menu_ingr/ingr" + i))).ToArray();
 		var gameIngr = Enumerable.Range(1, 20).Select(i => {
 			var o = Prefab(Make("GameIngr" + i, tag: i.ToString(), ui: false));
-			o.AddComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load("game_scene/game_ingr/ingr" + i, typeof(Sprite));
+			o.AddComponent<SpriteRenderer>().sprite = Art("game_scene/game_ingr/ingr" + i);
 			return o;
 		}).ToArray();
 
