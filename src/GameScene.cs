@@ -661,10 +661,10 @@ public class GameScene : MonoBehaviour {
 	}
 
 	void EndMenuAchi() {
-		int l1 = DoneArray.Count;
+		int l1 = DoneArray.Count * 3;
 
 		// Nested ladder: a tier counts only while it is unearned, and an earned higher tier stops
-		// all lower ones too. Money progress adds the piece count, not the 3x pay.
+		// all lower ones too. Money progress adds this order's pay.
 		if (PlayerPrefs.GetInt("a2_6") != 1) { //прогресс заработка
 			HaveArray[13] += l1;
 			if (PlayerPrefs.GetInt("a2_5") != 1) {

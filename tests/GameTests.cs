@@ -211,7 +211,7 @@ public class GameTests {
 		ServeRecipe("1", "15");
 		Assert.Equal(1, GameScene.HaveArray[16]);
 		Assert.Equal(0, GameScene.HaveArray[8]);
-		Assert.Equal(2, GameScene.HaveArray[9]);
+		Assert.Equal(6, GameScene.HaveArray[9]);
 		ServeRecipe("1", "15", "15");
 		Assert.Equal(1, GameScene.HaveArray[16]);
 		ServeRecipe("1", "18", "3", "8");
