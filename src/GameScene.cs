@@ -464,8 +464,8 @@ public class GameScene : MonoBehaviour {
 
 	void CreateIce() {
 		// Range(1, 4) gives 1 to 3 scoops, and the three positions step 32 units apart from -62.
-		int percent = UnityEngine.Random.Range(1, 4);
-		for (int i = 1; i <= percent; i++) {
+		int scoops = UnityEngine.Random.Range(1, 4);
+		for (int i = 1; i <= scoops; i++) {
 			int j = UnityEngine.Random.Range(0, IceArray.Count);
 			GameObject myIce = Instantiate(IceArray[j], new Vector3(0, 0, -2), Quaternion.identity) as GameObject;
 			RectTransform myRect = myIce.GetComponent<RectTransform>();
@@ -600,17 +600,17 @@ public class GameScene : MonoBehaviour {
 		}
 		Plate.GetComponent<Transform>().position = new Vector3(0.75f, -0.29f, -2f);
 		myIngr.transform.SetParent(Plate.GetComponent<Transform>());
-		Vector3 func11 = new Vector3(0, 0, 0);
+		Vector3 position;
 		// The first two pieces stack on the previous piece; later pieces stack on the last scoop,
 		// and LastIce must already be a scoop by then.
 		if(DoneArray.Count == 0)
-			func11 = new Vector3(-0.03f, 0.57f, -2f);
+			position = new Vector3(-0.03f, 0.57f, -2f);
 		else if (DoneArray.Count <= 2)
-			func11 = new Vector3(-0.03f, DoneArray[DoneArray.Count - 1].GetComponent<Transform>().localPosition.y + DoneArray[DoneArray.Count - 1].GetComponent<SpriteRenderer>().bounds.size.y / 2, -2f);
+			position = new Vector3(-0.03f, DoneArray[DoneArray.Count - 1].GetComponent<Transform>().localPosition.y + DoneArray[DoneArray.Count - 1].GetComponent<SpriteRenderer>().bounds.size.y / 2, -2f);
 		else
-			func11 = new Vector3(-0.03f, LastIce.GetComponent<Transform>().localPosition.y + LastIce.GetComponent<SpriteRenderer>().bounds.size.y / 2, -2f);
+			position = new Vector3(-0.03f, LastIce.GetComponent<Transform>().localPosition.y + LastIce.GetComponent<SpriteRenderer>().bounds.size.y / 2, -2f);
 
-		myIngr.GetComponent<Transform>().localPosition = func11;
+		myIngr.GetComponent<Transform>().localPosition = position;
 		if (tagid == 4 || tagid == 5 || tagid == 6) {
 			// These offsets read LastIce, so they assume at least one scoop was placed before the
 			// topping.
@@ -661,22 +661,22 @@ public class GameScene : MonoBehaviour {
 	}
 
 	void EndMenuAchi() {
-		int l1 = DoneArray.Count * 3;
+		int pay = DoneArray.Count * 3;
 
 		// Nested ladder: a tier counts only while it is unearned, and an earned higher tier stops
 		// all lower ones too. Money progress adds this order's pay.
 		if (PlayerPrefs.GetInt("a2_6") != 1) { //прогресс заработка
-			HaveArray[13] += l1;
+			HaveArray[13] += pay;
 			if (PlayerPrefs.GetInt("a2_5") != 1) {
-				HaveArray[12] += l1;
+				HaveArray[12] += pay;
 				if (PlayerPrefs.GetInt("a2_4") != 1) {
-					HaveArray[11] += l1;
+					HaveArray[11] += pay;
 					if (PlayerPrefs.GetInt("a2_3") != 1) {
-						HaveArray[10] += l1;
+						HaveArray[10] += pay;
 						if (PlayerPrefs.GetInt("a2_2") != 1) {
-							HaveArray[9] += l1;
+							HaveArray[9] += pay;
 							if (PlayerPrefs.GetInt("a2_1") != 1) {
-								HaveArray[8] += l1;
+								HaveArray[8] += pay;
 							}
 						}
 					}
@@ -885,103 +885,103 @@ public class GameScene : MonoBehaviour {
 		// Only meeting the stage's minimum can unlock an ingredient, and only in mode 1.
 		if (TotalMoney >= MinimumScore [stage - 1]) {
 			if (mode == 1) {
-				bool b = false;
+				bool unlockedIngr = false;
 				if (stage == 1) {
 					if (PlayerPrefs.GetInt ("ingr7") != 1) {
 						PlayerPrefs.SetInt ("ingr7", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (7);
 					}
 				} else if (stage == 3) {
 					if (PlayerPrefs.GetInt ("ingr2") != 1) {
 						PlayerPrefs.SetInt ("ingr2", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (2);
 					}
 				} else if (stage == 5) {
 					if (PlayerPrefs.GetInt ("ingr16") != 1) {
 						PlayerPrefs.SetInt ("ingr16", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (16);
 					}
 				} else if (stage == 7) {
 					if (PlayerPrefs.GetInt ("ingr12") != 1) {
 						PlayerPrefs.SetInt ("ingr12", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (12);
 					}
 				} else if (stage == 10) {
 					if (PlayerPrefs.GetInt ("ingr6") != 1) {
 						PlayerPrefs.SetInt ("ingr6", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (6);
 					}
 				} else if (stage == 11) {
 					if (PlayerPrefs.GetInt ("ingr8") != 1) {
 						PlayerPrefs.SetInt ("ingr8", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (8);
 					}
 				} else if (stage == 13) {
 					if (PlayerPrefs.GetInt ("ingr3") != 1) {
 						PlayerPrefs.SetInt ("ingr3", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (3);
 					}
 				} else if (stage == 15) {
 					if (PlayerPrefs.GetInt ("ingr17") != 1) {
 						PlayerPrefs.SetInt ("ingr17", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (17);
 					}
 				} else if (stage == 17) {
 					if (PlayerPrefs.GetInt ("ingr10") != 1) {
 						PlayerPrefs.SetInt ("ingr10", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (10);
 					}
 				} else if (stage == 20) {
 					if (PlayerPrefs.GetInt ("ingr13") != 1) {
 						PlayerPrefs.SetInt ("ingr13", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (13);
 					}
 				} else if (stage == 21) {
 					if (PlayerPrefs.GetInt ("ingr9") != 1) {
 						PlayerPrefs.SetInt ("ingr9", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (9);
 					}
 				} else if (stage == 23) {
 					if (PlayerPrefs.GetInt ("ingr5") != 1) {
 						PlayerPrefs.SetInt ("ingr5", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (5);
 					}
 				} else if (stage == 25) {
 					if (PlayerPrefs.GetInt ("ingr19") != 1) {
 						PlayerPrefs.SetInt ("ingr19", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (19);
 					}
 				} else if (stage == 27) {
 					if (PlayerPrefs.GetInt ("ingr14") != 1) {
 						PlayerPrefs.SetInt ("ingr14", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (14);
 					}
 				} else if (stage == 30) {
 					if (PlayerPrefs.GetInt ("ingr20") != 1) {
 						PlayerPrefs.SetInt ("ingr20", 1);
-						b = true;
+						unlockedIngr = true;
 						ShowNew (20);
 					}
 				}
-				Debug.Log("dd" + b);
+				Debug.Log("dd" + unlockedIngr);
 
 				// The new-ingredient board replaces the star board for this call; with no unlock
 				// the star board shows right away.
-				if (b == false) {
+				if (unlockedIngr == false) {
 					Debug.Log("SOSI");
 					ShowStarBoard();
 
