@@ -1025,8 +1025,8 @@ public class GameScene : MonoBehaviour {
 		// The game stays paused while the achievement window is open; resuming is left to whoever
 		// closes it.
 		paused = true;
-		AchiWindowScript.i1 = i;
-		AchiWindowScript.i2 = j;
+		AchiWindowScript.group = i;
+		AchiWindowScript.number = j;
 		AchiWindow.SetActive(true);
 	}
 
