@@ -40,7 +40,7 @@ public class LevelsScript : MonoBehaviour {
 				Buttons[1].GetComponent<Button>().enabled = true;
 				Buttons[3].GetComponent<Button>().enabled = true;
 				Buttons[5].SetActive(false);
-				Buttons[3].GetComponent<Button>().GetComponent<Image>().sprite = Resources.Load("location/chip", typeof(Sprite)) as Sprite;
+				Buttons[3].GetComponent<Image>().sprite = Resources.Load("location/chip", typeof(Sprite)) as Sprite;
 			}
 		}
 
