@@ -2,15 +2,15 @@ using UnityEngine;
 
 public class BoyScript : MonoBehaviour {
 	Transform myTransform;
-	bool move1;
-	bool move2;
+	bool moveIn;
+	bool moveOut;
 	float speed;
 	
 	void Start () {
 		
 		myTransform = this.GetComponent<Transform>();
 		
-		move1 = true;
+		moveIn = true;
 		
 		speed = 2.9f;
 		
@@ -21,8 +21,8 @@ public class BoyScript : MonoBehaviour {
 	/// </summary>
 	private void CompleteMe () {
 		speed = 5.0f;
-		move1 = false;
-		move2 = true;
+		moveIn = false;
+		moveOut = true;
 	}
 	private void OnBecameInvisible () {
 		this.gameObject.SetActive(false);
@@ -33,20 +33,20 @@ public class BoyScript : MonoBehaviour {
 	
 	void Update () {
 		if (GameScene.paused == false) {
-			if (move1 == true) {
-				float spd1 = speed * Time.deltaTime;
-				myTransform.position = Vector3.MoveTowards(myTransform.position, new Vector3(-2.83f, 1.1f, -1), spd1);
+			if (moveIn == true) {
+				float step = speed * Time.deltaTime;
+				myTransform.position = Vector3.MoveTowards(myTransform.position, new Vector3(-2.83f, 1.1f, -1), step);
 				// MoveTowards lands exactly on the target, so this check ends the first walk. It
 				// assumes the figure starts left of it.
 				if (myTransform.position.x >= -2.83f) {
-					move1 = false;
+					moveIn = false;
 				}
 			}
-			if (move2 == true) {
-				float spd2 = speed * Time.deltaTime;
-				myTransform.position = Vector3.MoveTowards(myTransform.position, new Vector3(6.17f, 1.1f, -1), spd2);
+			if (moveOut == true) {
+				float step = speed * Time.deltaTime;
+				myTransform.position = Vector3.MoveTowards(myTransform.position, new Vector3(6.17f, 1.1f, -1), step);
 				if (myTransform.position.x >= 6.17f) {
-					move2 = false;
+					moveOut = false;
 				}
 			}
 		}
