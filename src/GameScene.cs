@@ -513,13 +513,13 @@ public class GameScene : MonoBehaviour {
 
 	void CreateUmb() {
 		int t = UnityEngine.Random.Range(0, UmbArray.Count);
-		GameObject myAdd = Instantiate(UmbArray[t], new Vector3(0f, 0f, -2f), Quaternion.identity) as GameObject;
-		RectTransform myRect = myAdd.GetComponent<RectTransform>();
+		GameObject myUmb = Instantiate(UmbArray[t], new Vector3(0f, 0f, -2f), Quaternion.identity) as GameObject;
+		RectTransform myRect = myUmb.GetComponent<RectTransform>();
 		myRect.parent = Menu.GetComponent<RectTransform>();
 		myRect.localScale = new Vector3(1, 1, 1);
 		myRect.localPosition = new Vector3(0, MenuArray[MenuArray.Count - 1].GetComponent<RectTransform>().localPosition.y + 32, -2f);
-		MenuArray.Add(myAdd);
-		TempArray.Add (myAdd);
+		MenuArray.Add(myUmb);
+		TempArray.Add (myUmb);
 	}
 
 	void AddIngr3(int tagid) {
