@@ -643,10 +643,11 @@ public class GameScene : MonoBehaviour {
 	void CompleteMenu() {
 		myAudio.Play ();
 		// Pay is 3 per piece on the plate, e.g. a cone, two scoops and a topping earn 12.
-		TotalMoney += DoneArray.Count * 3;
+		int pay = DoneArray.Count * 3;
+		TotalMoney += pay;
 		IceCount++;
 		MoneyText.text = TotalMoney.ToString();
-		EndMenuAchi();
+		EndMenuAchi(pay);
 		Menu.SendMessage("MoveMenu");
 		Arrow.SetActive(false);
 		Plate.SendMessage("MovePlate");
@@ -660,9 +661,7 @@ public class GameScene : MonoBehaviour {
 		CheckAchi();
 	}
 
-	void EndMenuAchi() {
-		int pay = DoneArray.Count * 3;
-
+	void EndMenuAchi(int pay) {
 		// Nested ladder: a tier counts only while it is unearned, and an earned higher tier stops
 		// all lower ones too. Money progress adds this order's pay.
 		if (PlayerPrefs.GetInt("a2_6") != 1) { //прогресс заработка
